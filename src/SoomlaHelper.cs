@@ -93,7 +93,7 @@ public class SoomlaHelper:MonoBehaviour
 		// Sharing on any two of the three networks unlocks the achievement; it is reported again
 		// on every later share.
 		if (val >= 2) {
-			GoogleLeaderboardHelper.Instance.reportAchievement (GPGSIds.achievement_social_butterfly);
+			GoogleLeaderboardHelper.Instance.reportAchievement (GoogleLeaderboardHelper.KEY_SOCIAL_ANIMAL);
 		}
 	
 	}

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-internal enum Fade
-{
-	In, Out
-}
-
 public class Splash : MonoBehaviour
 {
 
