@@ -80,7 +80,7 @@ public static class Program
             Vector3 centre = Camera.main.WorldToScreenPoint(tile.transform.position);
             Console.WriteLine($"tile row {tile.rowNumber} {tile.tag} {tile.GetComponent<SpriteRenderer>().color} at {centre.x:F0} {centre.y:F0}");
         }
-        foreach (Text text in Engine.findAll<Text>().Where(t => t.enabled))
+        foreach (Text text in Engine.findAll<Text>().Where(t => t.enabled && t.transform.parent.GetComponent<Canvas>().enabled))
             Console.WriteLine($"text {text.gameObject.name}: {text.text}");
         foreach (Canvas canvas in Engine.findAll<Canvas>().Where(c => c.enabled))
             Console.WriteLine("canvas " + canvas.gameObject.name);

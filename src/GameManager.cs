@@ -198,6 +198,10 @@ public class GameManager : MonoBehaviour
     {
         foreach (TileScript tile in arr_Tiles)
         {
+            if (numberOfTilesToSkip > 0)
+            {
+                skipModeFunctionality(tile);
+            }
             checkIfTileGoesOut(tile);
         }
 
@@ -271,6 +275,7 @@ public class GameManager : MonoBehaviour
                 if (!tile.isTapped)
                 {
                     skipModeSpeedControl();
+                    nextRowNumberToTap++;
                     tileTapped_Black(tile);
                 }
             }
@@ -805,6 +810,7 @@ public class GameManager : MonoBehaviour
 
     private void stopSkipTile()
     {
+        numberOfTilesToSkip = 0;
         stopGameTimer();
         resetScrollingSpeed();
     }

@@ -22,7 +22,12 @@ public abstract class GameTest : IDisposable
 
     protected string printed => output.ToString();
 
-    protected void start(string scene) => Engine.start(scene);
+    /// <summary>Starts the program on a scene and runs its first frame, in which the scene's scripts start.</summary>
+    protected void start(string scene)
+    {
+        Engine.start(scene);
+        Engine.frame();
+    }
 
     protected void run(params string[] commands)
     {
@@ -34,6 +39,38 @@ public abstract class GameTest : IDisposable
     protected void clearPrinted() => output.GetStringBuilder().Clear();
 
     protected static T find<T>() => Engine.findAll<T>().FirstOrDefault();
+
+    protected static GameManager game => find<GameManager>();
+
+    protected static TileScript tile(int row, string tag) =>
+        Engine.findAll<TileScript>().First(t => t.rowNumber == row && t.tag == tag);
+
+    /// <summary>Taps the centre of a tile, once the rows have brought it onto the screen.</summary>
+    protected void tap(TileScript target)
+    {
+        for (int i = 0; i < 600 && screenPoint(target).y > Screen.height - 20; i++)
+            Engine.frame();
+        Vector3 point = screenPoint(target);
+        run(FormattableString.Invariant($"tap {point.x} {point.y}"));
+    }
+
+    protected void tapBlack(int row) => tap(tile(row, Constants.TAG_TILE_BLACK));
+
+    /// <summary>Taps rows from..to in order, each on its black tile.</summary>
+    protected void tapBlackRows(int from, int to)
+    {
+        for (int row = from; row <= to; row++)
+            tapBlack(row);
+    }
+
+    /// <summary>A white tap on the next row, then the blinking, so that the play-on popup shows.</summary>
+    protected void tapWhiteAndWait(int row)
+    {
+        tap(tile(row, Constants.TAG_TILE_WHITE));
+        run("wait 1.3");
+    }
+
+    private static Vector3 screenPoint(TileScript target) => Camera.main.WorldToScreenPoint(target.transform.position);
 
     public void Dispose() => Console.SetOut(console);
 }
