@@ -46,10 +46,7 @@ public static class Program
             case "click":
                 string[] nameAndArg = rest.Split(' ', 2);
                 if (Scenes.buttons.TryGetValue(nameAndArg[0], out Action<string> button))
-                {
-                    button(nameAndArg.Length > 1 ? nameAndArg[1] : null);
-                    Engine.frame();
-                }
+                    Engine.frame(() => button(nameAndArg.Length > 1 ? nameAndArg[1] : null));
                 else
                     Console.WriteLine("no button " + nameAndArg[0] + " here; buttons: " + string.Join(", ", Scenes.buttons.Keys));
                 break;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -17,10 +18,29 @@ public abstract class GameTest : IDisposable
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
         Application.isEditor = false;
+        ChartboostSDK.Chartboost.noFill = false;
+        GoogleMobileAds.Api.InterstitialAd.noFill = false;
         Scenes.register();
     }
 
     protected string printed => output.ToString();
+
+    /// <summary>Runs the example as a program of its own, with its saved data beside it, and returns what it printed.</summary>
+    protected static string launchExample(string scene, params string[] commands)
+    {
+        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll") + " " + scene)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        using Process process = Process.Start(info);
+        foreach (string command in commands)
+            process.StandardInput.WriteLine(command);
+        process.StandardInput.Close();
+        string printed = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        return printed;
+    }
 
     /// <summary>Starts the program on a scene and runs its first frame, in which the scene's scripts start.</summary>
     protected void start(string scene)

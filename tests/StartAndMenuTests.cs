@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
@@ -14,36 +12,21 @@ public class StartAndMenuTests : GameTest
     public void firstSceneFadesThenOpensMenu(string scene, float before, float after)
     {
         start(scene);
-        run($"wait {before}");
+        run(System.FormattableString.Invariant($"wait {before}"));
         Assert.Equal(scene, Engine.sceneName);
-        run($"wait {after}");
+        run(System.FormattableString.Invariant($"wait {after}"));
         Assert.Equal("Menu", Engine.sceneName);
     }
 
     [Fact]
     public void firstLaunchIsRegisteredAndLaterLaunchesStarted()
     {
-        string first = launchExample();
-        string second = launchExample();
+        string first = launchExample("Menu", "wait 0.1");
+        string second = launchExample("Menu", "wait 0.1");
 
         Assert.Contains("track \"Game registered\"", first);
         Assert.DoesNotContain("track \"Game started\"", first);
         Assert.Contains("track \"Game started\"", second);
-    }
-
-    private static string launchExample()
-    {
-        var info = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll") + " Menu")
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-        };
-        using Process process = Process.Start(info);
-        process.StandardInput.WriteLine("wait 0.1");
-        process.StandardInput.Close();
-        string output = process.StandardOutput.ReadToEnd();
-        process.WaitForExit();
-        return output;
     }
 
     [Fact]

@@ -74,8 +74,5 @@ namespace Soomla.Profile
             Debug.Log("[Soomla] story on " + provider + ": " + message + " | " + name + " | " + caption + " | " + description + " | " + link + " | " + pictureUrl);
             ProfileEvents.socialActionFinished(provider, SocialActionType.UPDATE_STORY, payload);
         }
-
-        /// <summary>For a test: signs out of every provider.</summary>
-        public static void logoutAll() => loggedIn.Clear();
     }
 }

@@ -54,8 +54,11 @@ namespace UnityEngine
             awake(built);
         }
 
-        /// <summary>One frame: Start on new components, Update on active behaviours, then coroutine steps.</summary>
-        public static void frame()
+        /// <summary>
+        /// One frame: Start on new components, the host's input (a button's click, as Unity's event
+        /// system handles it), Update on active behaviours, then coroutine steps.
+        /// </summary>
+        public static void frame(Action input = null)
         {
             Time.deltaTime = FRAME_TIME;
             Time.time += FRAME_TIME;
@@ -69,6 +72,7 @@ namespace UnityEngine
                         call(component, "Start");
                 }
             }
+            input?.Invoke();
             foreach (MonoBehaviour behaviour in live().OfType<MonoBehaviour>().ToList())
             {
                 if (behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
