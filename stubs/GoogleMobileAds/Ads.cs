@@ -1,39 +1,23 @@
 // Stand-in for the AdMob plug-in (Google Mobile Ads): banners and interstitials print what they are asked;
 // no ad network is reached.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        private readonly string name;
-
-        private AdSize(string name) => this.name = name;
-
-        public static readonly AdSize SmartBanner = new AdSize("smart banner");
-
-        public override string ToString() => name;
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
+    /// <summary>No network is asked, so a request carries nothing; test devices are not needed here.</summary>
     public class AdRequest
     {
-        public readonly List<string> testDevices;
-
-        private AdRequest(List<string> testDevices) => this.testDevices = testDevices;
-
         public class Builder
         {
-            private readonly List<string> testDevices = new List<string>();
+            public Builder AddTestDevice(string deviceId) => this;
 
-            public Builder AddTestDevice(string deviceId)
-            {
-                testDevices.Add(deviceId);
-                return this;
-            }
-
-            public AdRequest Build() => new AdRequest(new List<string>(testDevices));
+            public AdRequest Build() => new AdRequest();
         }
     }
 

@@ -16,21 +16,17 @@ namespace Soomla.Profile
 
     public enum SocialActionType
     {
-        UPDATE_STATUS,
-        UPDATE_STORY,
-        UPLOAD_IMAGE
+        UPDATE_STORY
     }
 
     public class UserProfile
     {
-        public Provider provider;
         public string firstName;
         public string lastName;
         public string email;
 
         public JSONObject toJSONObject() => new JSONObject(new JsonObject
         {
-            ["provider"] = provider.ToString(),
             ["firstName"] = firstName,
             ["lastName"] = lastName,
             ["email"] = email
@@ -57,10 +53,11 @@ namespace Soomla.Profile
 
         public static void Initialize() => Debug.Log("[Soomla] profile initialized");
 
+        /// <summary>The profile is the machine's user, with the provider's name as last name.</summary>
         public static void Login(Provider provider, string payload)
         {
             string user = Environment.UserName;
-            var profile = new UserProfile { provider = provider, firstName = user, lastName = provider.ToString().ToLower(), email = user + "@" + Environment.MachineName };
+            var profile = new UserProfile { firstName = user, lastName = provider.ToString().ToLower(), email = user + "@" + Environment.MachineName };
             loggedIn[provider] = profile;
             Debug.Log("[Soomla] " + user + " logged in with " + provider);
             ProfileEvents.loginFinished(profile, payload);

@@ -44,7 +44,7 @@ namespace UnityEngine
             get
             {
                 Vector2 size = sprite == null ? Vector2.zero : sprite.size;
-                return new Bounds { center = transform.position, size = Vector3.Scale(size, transform.lossyScale) };
+                return new Bounds { size = Vector3.Scale(size, transform.lossyScale) };
             }
         }
     }

@@ -60,7 +60,6 @@ namespace UnityEngine
         /// </summary>
         public static void frame(Action input = null)
         {
-            Time.deltaTime = FRAME_TIME;
             Time.time += FRAME_TIME;
             List<Component> fresh;
             while ((fresh = live().Where(c => !c.started).ToList()).Count > 0)

@@ -186,8 +186,6 @@ namespace UnityEngine
 
         public Transform root => parentValue == null ? this : parentValue.root;
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         public void Translate(Vector3 translation) => position = position + translation;

@@ -22,8 +22,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -44,8 +42,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Quaternion
@@ -90,7 +86,6 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
     }
 
@@ -128,17 +123,12 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 
     public struct Touch
