@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             Time.time += FRAME_TIME;
             List<Component> fresh;
-            while ((fresh = live().Where(c => !c.started).ToList()).Count > 0)
+            while ((fresh = findAll<Component>().Where(c => !c.started).ToList()).Count > 0)
             {
                 foreach (Component component in fresh)
                 {
@@ -72,7 +72,7 @@ namespace UnityEngine
                 }
             }
             input?.Invoke();
-            foreach (MonoBehaviour behaviour in live().OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour behaviour in findAll<MonoBehaviour>().ToList())
             {
                 if (behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                     call(behaviour, "Update");
@@ -218,9 +218,6 @@ namespace UnityEngine
                 all.AddRange(hierarchy(child.gameObject));
             return all;
         }
-
-        private static IEnumerable<Component> live() =>
-            sceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.ToList());
 
         private static void call(Component component, string methodName)
         {

@@ -54,11 +54,7 @@ namespace UnityEngine
             Engine.keep(go.transform.root.gameObject);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.sceneObjects().Where(go => go.activeInHierarchy)
-                .SelectMany(go => go.components).OfType<T>().FirstOrDefault();
-        }
+        public static T FindObjectOfType<T>() where T : Object => Engine.findAll<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
