@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour
     private void checkForSpeedIncrease()
     {
         if (count_tappedTile % speedIncreaseTileValue == 0 &&
-            count_tappedTile > 0)
+            count_tappedTile > 0 && numberOfTilesToSkip == 0)
         {
             scrollingSpeed++;
             if (scrollingSpeed > MAX_SCROLLING_SPEED)

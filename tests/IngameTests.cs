@@ -179,20 +179,20 @@ public class IngameTests : GameTest
     public void skipRacesPastTheRowsSlowsStopsAndPlayGoesOn()
     {
         start("Ingame");
-        run("wait 0.1", "click Skip 15");
+        run("wait 0.1", "click Skip 30");
         var speedAtCount = new System.Collections.Generic.Dictionary<int, float>();
-        for (int frame = 0; frame < 300; frame++)
+        for (int frame = 0; frame < 600; frame++)
         {
             Engine.frame();
             speedAtCount[game.count_tappedTile] = game.scrollingSpeed;
         }
-        Assert.Equal(40, speedAtCount[6]);
-        Assert.Equal(8, speedAtCount[14]);
-        Assert.Equal(15, game.count_tappedTile);
+        Assert.Equal(40, speedAtCount[20]);
+        Assert.Equal(8, speedAtCount[29]);
+        Assert.Equal(30, game.count_tappedTile);
         Assert.False(game.isGameTimerRunning);
 
-        tapBlack(16);
-        Assert.Equal(16, game.count_tappedTile);
+        tapBlack(31);
+        Assert.Equal(31, game.count_tappedTile);
         Assert.True(game.isGameTimerRunning);
     }
 
