@@ -68,15 +68,20 @@ public static class Program
 
     private static float number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    /// <summary>The scene as text: its name, the active tiles, the enabled texts and the active canvases.</summary>
+    private static string screenCentre(Component component)
+    {
+        Vector3 centre = Camera.main.WorldToScreenPoint(component.transform.position);
+        return $"{centre.x:F0} {centre.y:F0}";
+    }
+
+    /// <summary>The scene as text: its name, the active tiles, the other shown sprites that have no parent, the enabled texts and the active canvases.</summary>
     public static void show()
     {
         Console.WriteLine("scene " + Engine.sceneName);
         foreach (TileScript tile in Engine.findAll<TileScript>().OrderByDescending(t => t.transform.position.y).ThenBy(t => t.transform.position.x))
-        {
-            Vector3 centre = Camera.main.WorldToScreenPoint(tile.transform.position);
-            Console.WriteLine($"tile row {tile.rowNumber} {tile.tag} {tile.GetComponent<SpriteRenderer>().color} at {centre.x:F0} {centre.y:F0}");
-        }
+            Console.WriteLine($"tile row {tile.rowNumber} {tile.tag} {tile.GetComponent<SpriteRenderer>().color} at {screenCentre(tile)}");
+        foreach (SpriteRenderer sprite in Engine.findAll<SpriteRenderer>().Where(s => s.enabled && s.transform.parent == null))
+            Console.WriteLine($"sprite {sprite.gameObject.name} {sprite.color} at {screenCentre(sprite)}");
         foreach (Text text in Engine.findAll<Text>().Where(t => t.enabled && t.transform.parent.GetComponent<Canvas>().enabled))
             Console.WriteLine($"text {text.gameObject.name}: {text.text}");
         foreach (Canvas canvas in Engine.findAll<Canvas>().Where(c => c.enabled))
