@@ -373,9 +373,9 @@ public class GameManager : MonoBehaviour
                 {
                     if (hit.collider.tag == "BlackTile")
                     {
-                        // The first black tap of a run, or the first after a continue, starts the
-                        // timer; on this same tap the timer is already on, so the tap is counted
-                        // too.
+                        // The first black tap of a run, or the first after a continue or a skip,
+                        // starts the timer; on this same tap the timer is already on, so the tap is
+                        // counted too.
                         if (!isLevelStarted || isPlayOn_enabled)
                         {
                             isPlayOn_enabled = false;
@@ -811,6 +811,7 @@ public class GameManager : MonoBehaviour
     private void stopSkipTile()
     {
         numberOfTilesToSkip = 0;
+        isPlayOn_enabled = true;
         stopGameTimer();
         resetScrollingSpeed();
     }

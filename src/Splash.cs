@@ -34,7 +34,7 @@ public class Splash : MonoBehaviour
 		while (overlay.color.a > 0) {
 			float alphaFadeValue = overlay.color.a;
 			alphaFadeValue -= (Time.deltaTime / timeToFadeCompletely);
-			overlay.color = new Color (overlay.color.r, overlay.color.b, overlay.color.g, alphaFadeValue);
+			overlay.color = new Color (overlay.color.r, overlay.color.g, overlay.color.b, alphaFadeValue);
 		
 			yield return null;
 		}

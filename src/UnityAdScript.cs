@@ -29,6 +29,7 @@ public class UnityAdScript : MonoBehaviour
 					switch (result) {
 				case ShowResult.Finished:
 					Debug.Log ("unityads=========The ad was successfully shown.");
+					GameManager.Instance.awardCoinsOnWatchingVideos ();
 					break;
 				case ShowResult.Skipped:
 					Debug.Log ("unityads=========The ad was skipped before reaching the end.");
@@ -37,9 +38,6 @@ public class UnityAdScript : MonoBehaviour
 					Debug.LogError ("unityads=========The ad failed to be shown.");
 					break;
 					}
-	
-					// Runs for every result, so a finished, skipped or failed ad all grant coins.
-					GameManager.Instance.awardCoinsOnWatchingVideos ();
 				};		
 
 				Advertisement.Show (null, options);

@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         Application.isEditor = false;
         ChartboostSDK.Chartboost.noFill = false;
         GoogleMobileAds.Api.InterstitialAd.noFill = false;
+        UnityEngine.Advertisements.Advertisement.viewerResult = UnityEngine.Advertisements.ShowResult.Finished;
         Scenes.register();
     }
 

@@ -167,6 +167,10 @@ public class IngameTests : GameTest
         Assert.False(ui.videoPopup_canvas.gameObject.activeSelf);
         Assert.True(ui.gameOver_canvas.enabled);
 
+        UnityEngine.Advertisements.Advertisement.viewerResult = UnityEngine.Advertisements.ShowResult.Skipped;
+        run("click PlayOn", "click VideoYes");
+        Assert.Equal(1, game.saved_totalPoints);
+        UnityEngine.Advertisements.Advertisement.viewerResult = UnityEngine.Advertisements.ShowResult.Finished;
         run("click PlayOn", "click VideoYes");
         Assert.Contains("[Unity Ads] show video", printed);
         Assert.Equal("501", ui.gameOver_totalSavedPoints.text);
@@ -193,6 +197,24 @@ public class IngameTests : GameTest
 
         tapBlack(31);
         Assert.Equal(31, game.count_tappedTile);
+        Assert.True(game.isGameTimerRunning);
+    }
+
+    [Fact]
+    public void aSkipInTheRunAfterAContinueStopsAndTheNextBlackTapGoesOn()
+    {
+        PlayerPrefs.SetInt(Constants.KEY_TOTAL_POINTS, 1000);
+        start("Ingame");
+        tapBlack(1);
+        tapWhiteAndWait(2);
+        run("click PlayOn");
+        tapBlack(2);
+        run("click Skip 15", "wait 5");
+        Assert.Equal(15, game.count_tappedTile);
+        Assert.False(game.isGameTimerRunning);
+
+        tapBlack(16);
+        Assert.Equal(16, game.count_tappedTile);
         Assert.True(game.isGameTimerRunning);
     }
 

@@ -19,6 +19,8 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         private static bool initialized;
+        // How the viewer ends a video; only a test sets another result.
+        public static ShowResult viewerResult = ShowResult.Finished;
 
         public static void Initialize(string gameId, bool testMode)
         {
@@ -31,7 +33,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId, ShowOptions options)
         {
             Debug.Log("[Unity Ads] show video " + (zoneId ?? "(default zone)"));
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(viewerResult);
         }
     }
 }
