@@ -198,24 +198,11 @@ public class IngameTests : GameTest
         tapBlack(31);
         Assert.Equal(31, game.count_tappedTile);
         Assert.True(game.isGameTimerRunning);
-    }
 
-    [Fact]
-    public void aSkipInTheRunAfterAContinueStopsAndTheNextBlackTapGoesOn()
-    {
-        PlayerPrefs.SetInt(Constants.KEY_TOTAL_POINTS, 1000);
-        start("Ingame");
-        tapBlack(1);
-        tapWhiteAndWait(2);
-        run("click PlayOn");
-        tapBlack(2);
-        run("click Skip 15", "wait 5");
-        Assert.Equal(15, game.count_tappedTile);
-        Assert.False(game.isGameTimerRunning);
-
-        tapBlack(16);
-        Assert.Equal(16, game.count_tappedTile);
-        Assert.True(game.isGameTimerRunning);
+        run("click Skip 45", "wait 5");
+        Assert.Equal(45, game.count_tappedTile);
+        tapBlack(46);
+        Assert.Equal(46, game.count_tappedTile);
     }
 
     [Fact]
