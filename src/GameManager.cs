@@ -522,7 +522,7 @@ public class GameManager : MonoBehaviour
         // Moves the recycled row up by the height of all seven rows plus the sum of the seven
         // per-row 0.01 nudges, to sit above the top row. Assumes the pool holds exactly one row's
         // tiles sharing one parent.
-        arr_TilesRecyclePool[0].transform.parent.Translate(new Vector3(0, 7 * tileHeight + 0.07f, 0));
+        arr_TilesRecyclePool[0].transform.parent.Translate(new Vector3(0, GRID_HEIGHT_LENGHT * tileHeight + 0.07f, 0));
         arr_TilesRecyclePool.Clear();
     }
 
@@ -859,7 +859,7 @@ public class GameManager : MonoBehaviour
     public void awardCoinsOnWatchingVideos()
     {
         InfinarioHelper.Instance.trackEvent("video ad seen.");
-        saved_totalPoints += 500;
+        saved_totalPoints += Constants.COINS_AWARDED_ON_WATCHING_VIDEO;
         uiController.updateTotalSavedPointsOnUI();
         checkForAchievements_watchVideoAdd();
     }
