@@ -47,8 +47,6 @@ public class AdmobHelper : MonoBehaviour {
 		
 
 	public void createCustomBannerAd() {
-		int width  		= (int)(screenWidth/2);
-		int height 		= (int)(screenHeight/8);
 		bannerView_customized = new BannerView("YOUR_BANNER_AD_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView_customized.LoadAd(request);

@@ -389,7 +389,6 @@ public class GameManager : MonoBehaviour
                             // Advance the expected row before scoring so the next tap must be on
                             // the following row.
                             nextRowNumberToTap++;
-                            tileGettingHit = hit.transform.GetComponent<TileScript>();
                             tileTapped_Black(tileGettingHit);
                         }                            
                     }else if (hit.collider.tag == "WhiteTile")
@@ -398,7 +397,6 @@ public class GameManager : MonoBehaviour
                         // progress.
                         if (isGameTimerRunning)
                         {
-                            tileGettingHit = hit.transform.GetComponent<TileScript>();
                             tileTapped_White(tileGettingHit);
                         }
                     }
