@@ -13,7 +13,7 @@ public class ScrollingScript : MonoBehaviour
 	void Start ()
 	{
 		// Half the visible width in world units: orthographic size is half the height, scaled by
-		// aspect, e.g. 5 * 1920 / 1080 = 8.89.
+		// aspect, e.g. 5 * 1080 / 1920 = 2.8125.
 		screenWidth_half = Camera.main.orthographicSize * Screen.width / Screen.height;
 		screenHeight_half = Camera.main.orthographicSize;
 		bgWidthHalf = bg [0].GetComponent<SpriteRenderer>().bounds.size.x * 0.5f;
