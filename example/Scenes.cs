@@ -133,14 +133,13 @@ public static class Scenes
         camera.AddComponent<Camera>().orthographicSize = 5;
     }
 
-    private static BackButton exitPopup()
+    private static void exitPopup()
     {
         BackButton backButton = add<BackButton>();
         backButton.canvas = canvas("ExitPopup");
         text("ExitQuestion", backButton.canvas, "Exit the game?");
         buttons["ExitYes"] = arg => backButton.exitApplication(true);
         buttons["ExitNo"] = arg => backButton.exitApplication(false);
-        return backButton;
     }
 
     private static SpriteRenderer overlay()
